@@ -67,6 +67,12 @@ namespace EventRegister1.Controllers
             return View();
         }
 
+        public ActionResult Logout()
+        {
+            MemberHelper.Logout();
+            return RedirectToAction("Apply");
+        }
+
         [HttpPost]
         [ValidateAntiForgeryToken]
         public ActionResult Register(FormCollection collection)
