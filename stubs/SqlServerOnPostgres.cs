@@ -1,10 +1,12 @@
 // Stand-in for SQL Server, which can't be had here: an EF6 interceptor that keeps the SQL Server connection
-// closed and runs each command's text and parameters on PostgreSQL (connection string "Postgres").
+// closed and runs each command's text and parameters on PostgreSQL (connection string "Postgres"),
+// an OUTPUT clause as RETURNING.
 using Npgsql;
 using System.Configuration;
 using System.Data;
 using System.Data.Common;
 using System.Data.Entity.Infrastructure.Interception;
+using System.Text.RegularExpressions;
 
 namespace Stubs
 {
@@ -45,7 +47,7 @@ namespace Stubs
         {
             NpgsqlConnection connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["Postgres"].ConnectionString);
             connection.Open();
-            NpgsqlCommand run = new NpgsqlCommand(command.CommandText, connection);
+            NpgsqlCommand run = new NpgsqlCommand(Regex.Replace(command.CommandText, @" output inserted\.(\w+)(.*)", "$2 returning $1"), connection);
             foreach (DbParameter parameter in command.Parameters)
                 run.Parameters.AddWithValue(parameter.ParameterName, parameter.Value);
             return run;

@@ -1,4 +1,5 @@
 using RegisterModel;
+using System;
 using System.Data.Entity;
 using System.Data.SqlClient;
 using System.Linq;
@@ -32,7 +33,7 @@ namespace RegisterService
             using (DbContext db = new DbContext("Register"))
             {
                 string strSql = "select RegID from Register where GroupID = @groupid and " + column + " = @value";
-                return db.Database.SqlQuery<int>(strSql, new SqlParameter("groupid", groupid), new SqlParameter("value", value)).Any();
+                return db.Database.SqlQuery<int>(strSql, new SqlParameter("groupid", groupid), new SqlParameter("value", (object)value ?? DBNull.Value)).Any();
             }
         }
 
@@ -40,9 +41,8 @@ namespace RegisterService
         {
             using (DbContext db = new DbContext("Register"))
             {
-                db.Database.ExecuteSqlCommand(TransactionalBehavior.DoNotEnsureTransaction,
-                    "update SessionGroup set CurrentRegister = CurrentRegister + 1 where GroupID = @groupid", new SqlParameter("groupid", register.GroupID));
-                int count = db.Database.SqlQuery<int>("select CurrentRegister from SessionGroup where GroupID = @groupid", new SqlParameter("groupid", register.GroupID)).First();
+                int count = db.Database.SqlQuery<int>("update SessionGroup set CurrentRegister = CurrentRegister + 1 output inserted.CurrentRegister where GroupID = @groupid",
+                    new SqlParameter("groupid", register.GroupID)).First();
                 register.RegNO = string.Format("{0}{1:0000}", register.GroupID, count);
                 string strSql = @"insert into Register (GroupID, RegNO, MemberID, IP, Fields, CreateDate, EMail, Mobile)
                                 values (@groupid, @regno, @memberid, @ip, @fields, @createdate, @email, @mobile)";
@@ -50,7 +50,7 @@ namespace RegisterService
                     new SqlParameter("groupid", register.GroupID), new SqlParameter("regno", register.RegNO),
                     new SqlParameter("memberid", register.MemberID), new SqlParameter("ip", register.IP),
                     new SqlParameter("fields", register.Fields), new SqlParameter("createdate", register.CreateDate),
-                    new SqlParameter("email", register.EMail), new SqlParameter("mobile", register.Mobile));
+                    new SqlParameter("email", (object)register.EMail ?? DBNull.Value), new SqlParameter("mobile", (object)register.Mobile ?? DBNull.Value));
                 register.RegID = db.Database.SqlQuery<int>("select RegID from Register where RegNO = @regno", new SqlParameter("regno", register.RegNO)).First();
             }
         }
