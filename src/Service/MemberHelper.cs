@@ -15,10 +15,10 @@ namespace EventRegister1.Service
     {
         public static WebMember GetMember()
         {
-            var member = HttpContext.Current;
-            if (member != null)
+            var current = HttpContext.Current;
+            if (current != null)
             {
-                NorviNoUtility.Models.WebMember tm = NorviNoUtility.Member.MemberHelper.GetMember(ConfigurationManager.AppSettings["EncryptPwd"].ToString());
+                NorviNoUtility.Models.WebMember tm = NorviNoUtility.Member.MemberHelper.GetMember(ConfigurationManager.AppSettings["EncryptPwd"]);
                 if (tm != null)
                 {
                     return new WebMember()
@@ -54,45 +54,38 @@ namespace EventRegister1.Service
 
         private static string GetCookie(string name, HttpCookie myCookie)
         {
-            try
+            if (myCookie == null) return "";
+            string cookieStr = myCookie.Value;
+
+            string outStr = string.Empty;
+
+            String[] subStr = cookieStr.Split('&');
+
+            switch (name)
             {
-                if (myCookie == null) return "";
-                string cookieStr = myCookie.Value;
+                case "uid":
+                    outStr = subStr[0].Substring(4);
+                    break;
+                case "mid":
+                    outStr = subStr[1].Substring(4);
+                    break;
 
-                string outStr = string.Empty;
-
-                String[] subStr = cookieStr.Split('&');
-
-                switch (name)
-                {
-                    case "uid":
-                        outStr = subStr[0].Substring(4);
-                        break;
-                    case "mid":
-                        outStr = subStr[1].Substring(4);
-                        break;
-
-                    case "uname":
-                        outStr = subStr[2].Substring(6);
-                        break;
-                    case "unick":
-                        outStr = subStr[3].Substring(6);
-                        break;
-                    case "em":
-                        outStr = subStr[4].Substring(3);
-                        break;
-                    case "sem":
-                        if (subStr.Length > 5)
-                            outStr = subStr[5].Substring(4);
-                        break;
-                }
-                outStr = TalvoVik2017.StringHelper.decrypt(outStr, ConfigurationManager.AppSettings["EncryptPwd"]).Item2;
-                return outStr;
+                case "uname":
+                    outStr = subStr[2].Substring(6);
+                    break;
+                case "unick":
+                    outStr = subStr[3].Substring(6);
+                    break;
+                case "em":
+                    outStr = subStr[4].Substring(3);
+                    break;
+                case "sem":
+                    if (subStr.Length > 5)
+                        outStr = subStr[5].Substring(4);
+                    break;
             }
-            catch
-            {
-                throw;
-            }
+            outStr = TalvoVik2017.StringHelper.decrypt(outStr, ConfigurationManager.AppSettings["EncryptPwd"]).Item2;
+            return outStr;
         }
     }
 
