@@ -117,52 +117,50 @@ namespace EventRegister1.Controllers
                     postResult.Message = "已額滿";
                 else
                 {
+                    XElement fields = XElement.Parse(
+                        string.IsNullOrEmpty(sg.Fields) ? sg.Session.Fields : sg.Fields);
+                    ValidateResult validateResult = FormHelper.FieldsValidate(fields, collection);
+                    if (validateResult.IsPass)
                     {
-                        XElement fields = XElement.Parse(
-                            string.IsNullOrEmpty(sg.Fields) ? sg.Session.Fields : sg.Fields);
-                        ValidateResult validateResult = FormHelper.FieldsValidate(fields, collection);
-                        if (validateResult.IsPass)
+                        Register register = new Register();
+                        register.GroupID = sessionid;
+                        register.CreateDate = DateTime.Now;
+                        register.IP = Request.UserHostAddress;
+                        register.Fields = FormHelper.FillData(fields, collection).ToString();
+                        register.MemberID = member.MemberID;
+
+                        if (regservice.IsSessionGroupEMailExist(register.EMail, sessionid) || regservice.IsSessionGroupMobileExist(register.Mobile, sessionid))
                         {
-                            Register register = new Register();
-                            register.GroupID = sessionid;
-                            register.CreateDate = DateTime.Now;
-                            register.IP = Request.UserHostAddress;
-                            register.Fields = FormHelper.FillData(fields, collection).ToString();
-                            register.MemberID = member.MemberID;
-
-                            if (regservice.IsSessionGroupEMailExist(register.EMail, sessionid) || regservice.IsSessionGroupMobileExist(register.Mobile, sessionid))
-                            {
-                                postResult.Message = "您已報名過本活動，謝謝您的支持。";
-                            }
-                            else
-                            {
-                                regservice.AddRegister(register);
-                                postResult.Message = register.RegNO;
-                                var regNew = regservice.GetRegister(register.RegID);
-
-                                if ((sg.IsSendMail.HasValue && sg.IsSendMail.Value) || (sg.Session.IsSendMail.HasValue && sg.Session.IsSendMail.Value))
-                                {
-                                    //經驗, 此mail發送不成功也要讓他發表單感謝信.                              
-                                    try
-                                    {
-                                        MailHelper.SendMail(MailHelper.GenMailContent(regNew), ConfigurationManager.AppSettings["MailHost"], ConfigurationManager.AppSettings["MailFrom"], register.EMail);
-                                    }
-                                    catch (Exception e)
-                                    {
-                                        ErrorLog.GetDefault(HttpContext.ApplicationInstance.Context).Log(new Error(e));
-                                    }
-                                }
-
-                                postResult.Status = true;
-
-                                postResult.Message = register.RegNO; //統一報名號碼
-                            }
-
+                            postResult.Message = "您已報名過本活動，謝謝您的支持。";
                         }
                         else
                         {
-                            postResult.Message = string.Join("\r", validateResult.Errors.ToArray());
+                            regservice.AddRegister(register);
+                            postResult.Message = register.RegNO;
+                            var regNew = regservice.GetRegister(register.RegID);
+
+                            if ((sg.IsSendMail.HasValue && sg.IsSendMail.Value) || (sg.Session.IsSendMail.HasValue && sg.Session.IsSendMail.Value))
+                            {
+                                //經驗, 此mail發送不成功也要讓他發表單感謝信.                              
+                                try
+                                {
+                                    MailHelper.SendMail(MailHelper.GenMailContent(regNew), ConfigurationManager.AppSettings["MailHost"], ConfigurationManager.AppSettings["MailFrom"], register.EMail);
+                                }
+                                catch (Exception e)
+                                {
+                                    ErrorLog.GetDefault(HttpContext.ApplicationInstance.Context).Log(new Error(e));
+                                }
+                            }
+
+                            postResult.Status = true;
+
+                            postResult.Message = register.RegNO; //統一報名號碼
                         }
+
+                    }
+                    else
+                    {
+                        postResult.Message = string.Join("\r", validateResult.Errors);
                     }
                 }
             }
